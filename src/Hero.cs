@@ -1,4 +1,5 @@
 using UnityEngine;
+using Bralerix;
 using UnityEngine.AI;
 using System.Collections.Generic;
 

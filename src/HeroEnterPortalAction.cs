@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Bralerix;
 
 [Serializable]
 public class HeroEnterPortalAction : HeroAction

@@ -81,6 +81,7 @@ public class Portal : MonoBehaviour
     IEnumerator WaitAndShowStory()
     {
         yield return new WaitForSeconds(2f);
+        Hud.Instance.ShowDialog(_revealStoryData);
     }
 
     public void Open(bool immediately = false)

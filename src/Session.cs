@@ -91,6 +91,7 @@ public class Session : MonoBehaviour
 
             case State.CloseExitPortal:
                 Map.Instance.ExitPortal.Close();
+                _timer.Reset();
                 break;
 
             case State.CloseMap:

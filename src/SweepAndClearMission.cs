@@ -48,6 +48,7 @@ public class SweepAndClearMission : MonoBehaviour
     public void Start()
     {
         MissionPanel.Instance.Show();
+        MissionPanel.Instance.SetName(_name);
         MissionPanel.Instance.SetDescription(_description);
         MissionPanel.Instance.SetStatus(_status);
     }
@@ -66,7 +67,7 @@ public class SweepAndClearMission : MonoBehaviour
         if (_remainingNodes == 0)
         {
             _isComplete = true;
-            Map.Instance.ExitPortal.Open(instant: false);
+            Map.Instance.ExitPortal.Open(immediately: false);
         }
     }
 }
