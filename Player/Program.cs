@@ -8,6 +8,8 @@ public static class Program
 {
     public static void Main()
     {
+        // A fixed seed, so that the same commands give the same run.
+        UnityEngine.Random.InitState(1);
         Scenes.Register();
         SceneManager.LoadScene("Title");
         var console = new GameConsole();
