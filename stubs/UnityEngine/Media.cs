@@ -33,8 +33,6 @@ namespace UnityEngine
         public Material sharedMaterial;
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -206,8 +205,6 @@ namespace UnityEngine
                 return true;
             }
         }
-
-        public Scene scene { get { return new Scene(_scene); } }
 
         public void SetActive(bool value)
         {

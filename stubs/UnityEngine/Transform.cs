@@ -17,10 +17,6 @@ namespace UnityEngine
 
         public Transform root { get { return _parent == null ? this : _parent.root; } }
 
-        public int childCount { get { return _children.Count; } }
-
-        public Transform GetChild(int index) { return _children[index]; }
-
         public Vector3 position
         {
             get { return _parent == null ? localPosition : _parent.position + _parent.rotation * localPosition; }
