@@ -86,13 +86,19 @@ public class Game
         Assert.Fail("never reached play in " + level);
     }
 
-    /// <summary>Kills every bug, waits for the exit portal and takes all heroes through it.</summary>
+    /// <summary>Kills every bug, takes all heroes through the exit portal and checks that the map
+    /// unloads 2 s after the portal closes.</summary>
     public void FinishLevel(string nextLevel, string storyButton = "Continue")
     {
         foreach (var bug in UnityEngine.Object.FindObjectsOfType<HeroTarget>()) bug.TakeDamage(Heroes[0], 99f);
         Run("wait 3");
         while (Hud.Instance.IsStoryDialogOpen) Run("ui " + storyButton);
-        Run("key A", Mouse(Map.Instance.ExitPortal.transform.position), "click right");
+        var map = Map.Instance;
+        Run("key A", Mouse(map.ExitPortal.transform.position), "click right");
+        for (int i = 0; i < 900 && !(HeroManager.Instance.HaveLivingHeroesEscaped && map.ExitPortal.IsClosed); i++) Console.Frame();
+        int frames = 0;
+        for (; map && frames < 300; frames++) Console.Frame();
+        Assert.InRange(frames * GameConsole.FrameTime, 2f, 2.5f);
         UntilPlay(nextLevel);
     }
 }
