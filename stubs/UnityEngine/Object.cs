@@ -80,14 +80,7 @@ namespace UnityEngine
 
         private static T Clone<T>(T original, Transform parent, (Vector3, Quaternion)? pose) where T : Object
         {
-            GameObject source = original is Component comp ? comp.gameObject : original as GameObject;
-            if (source == null)
-            {
-                var copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-                CopyFields(original, copy, original.GetType(), typeof(Object), null);
-                copy.name = original.name + "(Clone)";
-                return (T)copy;
-            }
+            GameObject source = original is Component comp ? comp.gameObject : (GameObject)(Object)original;
 
             var map = new Dictionary<Object, Object>();
             GameObject root = CloneTree(source, map, null);
@@ -155,7 +148,6 @@ namespace UnityEngine
 
         private static object MapValue(object value, Dictionary<Object, Object> map)
         {
-            if (map == null) return value;
             if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : o;
             if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
             {
