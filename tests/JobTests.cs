@@ -275,6 +275,7 @@ public class JobTests
         Assert.Equal("MEM: 0", TextOf("Hud.mem"));
         var preview = Object.FindObjectsOfType<Building>().Single();
         Assert.Equal("previewGoodMaterial", preview._renderers[0].sharedMaterial.name);
+        Assert.False(preview._buildPrompt.activeSelf || preview._fixPrompt.activeSelf || preview._gemsPrompt.activeSelf);
         game.Run("mouse 28 28");
         Assert.False(preview.gameObject.activeSelf);
         game.Run("mouse 0 4", "mouse -20 -20");
@@ -286,6 +287,8 @@ public class JobTests
         game.Run("ui Build Generator", "mouse 0 4", "click left");
         var building = Object.FindObjectsOfType<Building>().Single();
         Assert.True(building.IsPlacedButUnbuilt);
+        Assert.True(building._buildPrompt.activeSelf);
+        Assert.False(building._fixPrompt.activeSelf || building._gemsPrompt.activeSelf);
         game.Run("ui Build Generator", "mouse 0 4");
         var second = Object.FindObjectsOfType<Building>().Single(b => b != building);
         Assert.Equal("previewBadMaterial", second._renderers[0].sharedMaterial.name);
@@ -296,6 +299,8 @@ public class JobTests
         Assert.False(building.IsBuilt);
         game.Run("wait 3");
         Assert.True(building.IsBuilt);
+        Assert.True(building._gemsPrompt.activeSelf);
+        Assert.False(building._buildPrompt.activeSelf || building._fixPrompt.activeSelf);
     }
 
     [Fact]
