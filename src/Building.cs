@@ -310,7 +310,7 @@ public class Building : MonoBehaviour, IHoverTarget
 
             case State.Broken:
 
-                _crystal.localPosition = _crystalBrokenLocation.position;
+                _crystal.position = _crystalBrokenLocation.position;
 
                 break;
         }

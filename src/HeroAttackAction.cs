@@ -178,7 +178,7 @@ public class HeroAttackAction : HeroAction
                 _beginPosition = _hero.transform.position;
                 _endPosition = _hero.transform.position + (toHero * _hero.Weapon.KickDistance);
             }
-            else
+            else if (distance >= _hero.Weapon.Range)
             {
                 _hero.NavMeshAgent.destination = (_target.transform.position + (toHero * (_hero.Weapon.Range - RANGED_OFFSET_RADIUS)) + _currentOffset);
                 _hero.NavMeshAgent.isStopped = false;

@@ -56,13 +56,14 @@ public class MapManager : MonoBehaviour
 
     static IEnumerator LoadScene(string sceneName)
     {
-        if (string.IsNullOrEmpty(s_activeSceneName) == false)
+        if (s_activeSceneName != null)
         {
             Debug.LogError("LoadScene already has an active scene: " + s_activeSceneName);
             yield break;
         }
 
-        // Held empty so IsMapLoaded stays false until the scene is activated below.
+        // Held empty, not null, so a second load is refused and IsMapLoaded stays false until the
+        // scene is activated below.
         s_activeSceneName = string.Empty;
         Progress = 0.0f;
         yield return null;
@@ -117,6 +118,6 @@ public class MapManager : MonoBehaviour
 
         Progress = 0.0f;
 
-        s_activeSceneName = string.Empty;
+        s_activeSceneName = null;
     }
 }

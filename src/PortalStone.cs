@@ -135,7 +135,7 @@ public class PortalStone : MonoBehaviour
         }
 
         // Rotate while opening or open
-        if (_state != State.Closing)
+        if (_state == State.Opening || _state == State.Open)
         {
             // Random axis with length under 1, scaled by 30 degrees per second.
             this.transform.Rotate(_rotation * rotationSpeed * AppTime.deltaGameTime);

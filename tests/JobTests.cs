@@ -42,8 +42,10 @@ public class JobTests
     public void Session_spawns_heroes_opens_the_level_teleports_them_in_and_plays_the_story()
     {
         var game = new Game("System");
+        MapManager.OpenMap("Outpost");
         game.Run("wait 1");
         Assert.True(SceneManager.GetSceneByName("BugHunt").isLoaded);
+        Assert.False(SceneManager.GetSceneByName("Outpost").isLoaded);
         Assert.Equal(new[] { "Adamere", "Bellacyn", "Caeni", "Deliah" }, Enumerable.Range(1, 4).Select(i => TextOf("Profile " + i + ".name")));
         Assert.Equal("4", TextOf("Profile 4.id"));
         game.Run("wait 15");
@@ -380,6 +382,7 @@ public class JobTests
         var sound = new GameObject("Music").AddComponent<SoundPlayer>();
         var source = sound.GetComponent<AudioSource>();
         source.clip = AudioClip.Create("music", 22050, 1, 44100, false);
+        Assert.False(sound.IsPlaying);
         sound.Play();
         Assert.True(game.Printed("sound: music"));
         game.Run("wait 0.3");

@@ -9,9 +9,9 @@ namespace Bralerix
     public class SoundPlayer : MonoBehaviour
     {
         /// <summary>
-        /// True while a clip is assigned and the playback time is below its length.
+        /// True from Play until the clip has run its length.
         /// </summary>
-        public bool IsPlaying { get { return _audioSource.clip != null && _audioSource.time < _audioSource.clip.length; } }
+        public bool IsPlaying { get { return _audioSource.isPlaying; } }
         public EventType EventType { get { return _eventType; } }
 
         [SerializeField] private AudioClip[] _audioClips;

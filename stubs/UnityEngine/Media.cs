@@ -62,13 +62,13 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float time;
-        private bool _playing;
+        public bool isPlaying { get; private set; }
+        private float _time;
 
         public void Play()
         {
-            time = 0f;
-            _playing = clip != null;
+            _time = 0f;
+            isPlaying = clip != null;
             if (clip != null) StandIn.Print("sound: " + clip.name);
         }
 
@@ -79,7 +79,7 @@ namespace UnityEngine
 
         internal void Advance(float deltaTime)
         {
-            if (_playing) time = Mathf.Clamp(time + deltaTime, 0f, clip.length);
+            if (isPlaying) isPlaying = (_time += deltaTime) < clip.length;
         }
     }
 }
