@@ -228,8 +228,8 @@ public class Building : MonoBehaviour, IHoverTarget
 
     public void StartWork(Hero hero)
     {
-        // The worker count is kept within 0 to 4.
-        _workerCount = Mathf.Clamp(_workerCount + 1, 0, 4);
+        // The worker count is kept within 0 and the number of heroes.
+        _workerCount = Mathf.Clamp(_workerCount + 1, 0, HeroManager.HERO_COUNT);
 
         if (_state == State.PlacedButUnbuilt)
         {
@@ -240,7 +240,7 @@ public class Building : MonoBehaviour, IHoverTarget
 
     public void StopWork(Hero hero)
     {
-        _workerCount = Mathf.Clamp(_workerCount - 1, 0, 4);
+        _workerCount = Mathf.Clamp(_workerCount - 1, 0, HeroManager.HERO_COUNT);
 
         if (_state == State.PlacedButUnbuilt)
         {

@@ -173,7 +173,7 @@ public class Hero : MonoBehaviour
 
         // A closed portal is opened only when at least 3 Cpu are available. Otherwise the hero is
         // queued to enter, and the current agent speed is passed along.
-        if (portal.IsClosed && HeroResources.Instance.Cpu >= 3)
+        if (portal.IsClosed && HeroResources.Instance.Cpu >= Portal.COST_TO_OPEN)
         {
             _actionQueue.Enqueue(new HeroOpenPortalAction(this, portal));
         }

@@ -24,7 +24,7 @@ public class HeroOpenPortalAction : HeroAction
 
         // Opening a portal costs 3 CPU. The count is checked first so it is never spent without
         // opening.
-        if (HeroResources.Instance.Cpu < 3)
+        if (HeroResources.Instance.Cpu < Portal.COST_TO_OPEN)
         {
             Debug.Log("Not enough crystals to open portal");
             Finish(false);
@@ -32,6 +32,6 @@ public class HeroOpenPortalAction : HeroAction
         }
 
         _portal.Open(false);
-        HeroResources.Instance.AdjustCpu(-3);
+        HeroResources.Instance.AdjustCpu(-Portal.COST_TO_OPEN);
     }
 }
