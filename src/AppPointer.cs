@@ -14,7 +14,7 @@ public class AppPointer : Pointer
     {
         // Uses only the "World" layer, not _layerMask. GetComponentInChildren also finds a Tile on
         // the hit object itself.
-        var layerMask = (LayerMask)(1 << LayerMask.NameToLayer("World"));
+        var layerMask = 1 << LayerMask.NameToLayer("World");
         var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         if (Physics.Raycast(ray, out var hit, 1000, layerMask, QueryTriggerInteraction.Ignore))
         {

@@ -45,7 +45,6 @@ public class Session : MonoBehaviour
 
     private void ExitCurrentState()
     {
-        var oldState = _state;
     }
 
     private void GoToState(State newState)

@@ -16,7 +16,7 @@ public class TileDetector : MonoBehaviour
     {
         // A sphere of radius 1 on the "World" layer, ignoring triggers. A null result means no
         // tile is within reach, or the collider has no Tile component.
-        var layerMask = (LayerMask)(1 << LayerMask.NameToLayer("World"));
+        var layerMask = 1 << LayerMask.NameToLayer("World");
         var resultCount = Physics.OverlapSphereNonAlloc(position,
                                                         1,
                                                         s_tileColliders,
