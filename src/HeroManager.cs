@@ -66,7 +66,7 @@ public class HeroManager : MonoBehaviour
     private bool _isTeleportingIn;
     private Hero[] _heroes;
     private int _heroIndex;
-    private Portal _exitPortal;
+    private Portal _enterPortal;
     private Timer _timer;
 
     /// <summary>
@@ -76,7 +76,7 @@ public class HeroManager : MonoBehaviour
     public void EnterMap(Map map)
     {
         map.EnterPortal.Open(false);
-        _exitPortal = map.EnterPortal;
+        _enterPortal = map.EnterPortal;
         _timer = new Timer(SPAWN_DELAY);
         _timer.FinishNow();
         _isTeleportingIn = true;
@@ -139,7 +139,7 @@ public class HeroManager : MonoBehaviour
 
         // The scan resumes from _heroIndex and skips dead heroes and heroes already on the map.
         // When none remain, teleporting stops.
-        if (_isTeleportingIn && _exitPortal.IsOpen)
+        if (_isTeleportingIn && _enterPortal.IsOpen)
         {
             _timer.Update(Time.deltaTime);
             if (_timer.IsComplete)
@@ -157,7 +157,7 @@ public class HeroManager : MonoBehaviour
 
                 if (foundHero)
                 {
-                    _heroes[_heroIndex].EnterMap(_exitPortal);
+                    _heroes[_heroIndex].EnterMap(_enterPortal);
                     _timer.Reset();
                 }
                 else _isTeleportingIn = false;

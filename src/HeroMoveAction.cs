@@ -15,12 +15,12 @@ public class HeroMoveAction : HeroAction
 
     private bool _arrived;
     private Timer _leapTimer;
-    private Vector3 _targetPositon;
+    private Vector3 _targetPosition;
 
     public HeroMoveAction(Hero hero, Vector3 position, string description)
     {
         _hero = hero;
-        _targetPositon = position;
+        _targetPosition = position;
 
         // Each instance gets a hop time of 0.3 to 0.5 seconds, so group hops drift out of sync.
         _leapTimer = new Timer(LEAP_TIME + UnityEngine.Random.Range(-LEAP_JITTER, LEAP_JITTER));
@@ -31,7 +31,7 @@ public class HeroMoveAction : HeroAction
     public override void Begin()
     {
         base.Begin();
-        _hero.NavMeshAgent.SetDestination(_targetPositon);
+        _hero.NavMeshAgent.SetDestination(_targetPosition);
         _leapTimer.Reset();
     }
 

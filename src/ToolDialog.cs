@@ -36,7 +36,7 @@ public class ToolDialog : MonoBehaviour
             return;
         }
 
-        // The title is the uppercased name plus ".EXE", e.g. "Drill" becomes "DRILL.EXE".
+        // The title is the uppercased name plus ".EXE", e.g. "Hammer" becomes "HAMMER.EXE".
         _name.text = data.Name.ToUpper() + ".EXE";
         _description.text = data.Description;
         _image.sprite = data.BigIcon;
